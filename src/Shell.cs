@@ -1,0 +1,31 @@
+using UnityEngine;
+using System;
+using System.Diagnostics;
+
+[System.Serializable]
+public class Shell : MonoBehaviour{
+
+	public static Process shellp(string filename, string arguments){
+		var process = new Process();		
+		process.StartInfo.Arguments = arguments;
+        process.StartInfo.CreateNoWindow = true;
+        // UseShellExecute must be false for the standard streams to be redirected.
+        process.StartInfo.UseShellExecute = false;
+        process.StartInfo.RedirectStandardOutput = true;
+        process.StartInfo.RedirectStandardInput = true;
+        process.StartInfo.RedirectStandardError = true;
+        process.StartInfo.FileName = filename;
+        process.Start();
+        return process;
+	}
+
+	/// <summary>
+	/// Stdout is read to the end before waiting, so a full output pipe cannot stall the child.
+	/// </summary>
+	public static string shell(string filename, string arguments) {
+       Process process = shellp(filename, arguments);
+       string output = process.StandardOutput.ReadToEnd();
+       process.WaitForExit();
+       return output;
+   } 
+}
