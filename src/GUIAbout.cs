@@ -10,7 +10,7 @@ public partial class GUIAbout : MonoBehaviour {
     public GUIStyle TitleText;
     public Texture2D Title;
     public MovieTexture VideoLogo;
-    public static object unlocked;
+    public static bool unlocked;
     public static object macappstore;
     public static object theplatform;
     public static object themacaddress;
@@ -422,6 +422,14 @@ public partial class GUIAbout : MonoBehaviour {
                 }
             }
         }
+    }
+    
+    /// <summary>
+    /// The key code for an email (a string, or an object holding one) and a product ("Subscription",
+    /// "MacPinball" or "PayPerPlay"): the lowercase MD5 hex of the email followed by the product.
+    /// </summary>
+    public static string generatePassword(object email, string product) {
+        return Md5.Md5Sum(Boo.Lang.Runtime.RuntimeServices.op_Addition(email, product));
     }
     
     public static string getMacAddress() {

@@ -3,8 +3,8 @@ using UnityEngine;
 public class PlayersScore : MonoBehaviour {
 
 	public static int turn;	
-	public static int score1;
-	public static int score2;
+	public static object score1;
+	public static object score2;
 	public static bool gameover;
 	
 	
