@@ -130,6 +130,9 @@ public static class Scenes
                      typeof(SwitcherControl4), typeof(BounceSpfrout), typeof(FastControl) })
             Part(type.Name, type);
         Part("RotateObject").GetComponent<RotateObject>().anglevel = 2;
+        // The top flippers take the other side's keys, so that each key moves one part in each top lane.
+        Part("bj").GetComponent<bj>().inverted = true;
+        Part("bk").GetComponent<bk>().inverted = true;
         Part("ChangeLights").AddComponent<Renderer>();
 
         var shooter = Part("ShooterScript");

@@ -30,7 +30,7 @@ namespace UnityEngine
         }
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:0.####}, {1:0.####}, {2:0.####})", x, y, z);
+        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:0.####}, {1:0.####}, {2:0.####})", x + 0f, y + 0f, z + 0f);
     }
 
     public struct Quaternion
