@@ -52,6 +52,7 @@ namespace UnityEngine
             var setting = Environment.GetEnvironmentVariable("UNITY_PLATFORM");
             platform = string.IsNullOrEmpty(setting) ? RuntimePlatform.OSXPlayer : Enum.Parse<RuntimePlatform>(setting);
             loadedLevelName = ""; loadedLevel = 0;
+            Directory.CreateDirectory(dataPath);
         }
 
         public static string dataPath
@@ -59,9 +60,7 @@ namespace UnityEngine
             get
             {
                 var windows = platform == RuntimePlatform.WindowsPlayer || platform == RuntimePlatform.WindowsWebPlayer;
-                var path = Path.Combine(Directory.GetCurrentDirectory(), windows ? "MacPinball_Data" : "Pinball.app/Contents");
-                Directory.CreateDirectory(path);
-                return path;
+                return Path.Combine(Directory.GetCurrentDirectory(), windows ? "MacPinball_Data" : "Pinball.app/Contents");
             }
         }
 
