@@ -58,6 +58,7 @@ public class PlayIntroSound : MonoBehaviour
 		GUISettingss.volumeBG = PlayerPrefs.GetFloat("VolumeBG",0.5F);
 		GUISettingss.selectionPlayers = PlayerPrefs.GetInt("Players", 0);
 		GUISettingss.selectionTable = PlayerPrefs.GetInt("Table", 0);
+		GUISettingss.muteSound = (PlayerPrefs.GetInt("MuteSound", 0)==1);
 		GUISettingss.dynamicCamera = (PlayerPrefs.GetInt("DynamicCamera", 0)==1);
 		GUISettingss.bigWindow = (PlayerPrefs.GetInt("BigWindow", 0)==1);
 		GUISettingss.topCamera = (PlayerPrefs.GetInt("TopCamera", 1)==1);

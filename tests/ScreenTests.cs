@@ -9,7 +9,7 @@ public class ScreenTests
     public void NavigationBarLoadsEachScreenAndQuittingSavesTheSettingsForTheNextIntro()
     {
         using var play = new Play();
-        var output = play.Run("wait 0.1\nshow\nclick Settings\nshow\nclick Dynamic Camera\nclick Big Window\nclick Scores\nshow\n" +
+        var output = play.Run("wait 0.1\nshow\nclick Settings\nshow\nclick Dynamic Camera\nclick Mute Sound\nclick Big Window\nclick Scores\nshow\n" +
                               "click About\nshow\nclick Game\nshow\nquit", "Game0");
         Assert.Contains("Button: New Game", output);
         Assert.Contains("SelectionGrid: Settings = 0", output);
@@ -22,9 +22,10 @@ public class ScreenTests
         Assert.Equal(860, PlayerPrefs.GetInt("Screenmanager Resolution Height"));
         Assert.Equal(573, PlayerPrefs.GetInt("Screenmanager Resolution Width"));
 
-        GUISettingss.dynamicCamera = false;
+        GUISettingss.dynamicCamera = false; GUISettingss.muteSound = false;
         play.Run("wait 0.5");
         Assert.True(GUISettingss.dynamicCamera);
+        Assert.True(GUISettingss.muteSound);
         Assert.True(GUISettingss.bigWindow);
 
         play.Run("click Big Window\nquit", "Settings");
