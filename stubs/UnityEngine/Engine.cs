@@ -131,7 +131,6 @@ namespace UnityEngine
         public Component AddComponent(Component c) { c.gameObject = this; components.Add(c); return c; }
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public IEnumerable<Component> Components => components;
 
         public GameObject gameObject => this;
         public Transform transform => GetComponent<Transform>();
@@ -143,7 +142,6 @@ namespace UnityEngine
         public Animation animation => GetComponent<Animation>();
         public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
         public Camera camera => GetComponent<Camera>();
-        public Collider collider => GetComponent<Collider>();
 
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.active && !o.destroyed && o.name == name);
 
