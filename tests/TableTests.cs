@@ -66,6 +66,8 @@ public class TableTests
         Assert.Equal(10100, ScoreScript.points);
 
         play.Run("wait 0.1\nenter NormalBump Ball1", "Game0");
+        Assert.Equal(2000, ScoreScript.points);
+        Assert.Equal("Score: 2000", Play.Object("Score").guiText.text);
         // The bumper sits at the origin: the ball leaves at speed 5 along the angle from it.
         var angle = Mathf.Atan2(0.0911f * 1.4142f, -1.6762f);
         Near(new Vector3(5 * Mathf.Cos(angle), 5 * Mathf.Sin(angle), -5 * Mathf.Sin(angle)), Velocity("Ball1"));
