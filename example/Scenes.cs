@@ -161,7 +161,7 @@ public static class Scenes
         var o = GameObject.Find(name);
         if (o) return o;
         o = At(name, 0, 0, 0);
-        o.AddComponent((Component)Activator.CreateInstance(script ?? typeof(GameObject).Assembly.GetType(name) ?? typeof(ScoreScript).Assembly.GetType(name)));
+        o.AddComponent((Component)Activator.CreateInstance(script ?? typeof(ScoreScript).Assembly.GetType(name)));
         return o;
     }
 
