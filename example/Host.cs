@@ -18,7 +18,7 @@ public static class Host
         Engine.Levels = Levels;
         Engine.BuildScene = Scenes.Build;
         Engine.LoadLevel(scene);
-        for (var line = input.ReadLine(); line != null && !Engine.QuitRequested; line = input.ReadLine())
+        for (string line; !Engine.QuitRequested && (line = input.ReadLine()) != null;)
         {
             var hash = line.IndexOf('#');
             var command = (hash >= 0 ? line.Substring(0, hash) : line).Trim();
@@ -73,12 +73,10 @@ public static class Host
         }
     }
 
-    /// <summary>Runs a frame, and one more when it loaded a scene, so that the new scene has drawn.</summary>
+    /// <summary>Runs a frame, and one more when it loaded a scene (the same one included), so that the new scene has drawn.</summary>
     static void Step()
     {
-        var scene = Application.loadedLevelName;
-        Engine.Frame();
-        if (scene != Application.loadedLevelName && !Engine.QuitRequested) Engine.Frame();
+        if (Engine.Frame()) Engine.Frame();
     }
 
     static GameObject Named(string name) =>

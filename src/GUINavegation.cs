@@ -139,7 +139,7 @@ public class GUINavegation : MonoBehaviour
                 file.Close();
                 // Runs the generated script to unpack the update, then both the package and the
                 // script are removed, so the update is applied only once.
-                shelloutput = Shell.shell("cscript.exe","Data/Update.vbs");
+                shelloutput = Shell.shell("cscript.exe","MacPinball_Data\\Update.vbs");
                 System.IO.File.Delete(_path+"/Data.zip");
                 System.IO.File.Delete(_path+"/Update.vbs");
             }

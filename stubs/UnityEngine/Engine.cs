@@ -53,10 +53,11 @@ namespace UnityEngine
         static IEnumerable<MonoBehaviour> ActiveScripts() =>
             objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
-        /// <summary>Runs one frame: Awake, Start, FixedUpdate, Update, coroutines, Invoke, OnGUI, then destroys and loads.</summary>
-        public static void Frame()
+        /// <summary>Runs one frame: Awake, Start, FixedUpdate, Update, coroutines, Invoke, OnGUI, then destroys and loads;
+        /// true when it loaded a scene.</summary>
+        public static bool Frame()
         {
-            if (QuitRequested) return;
+            if (QuitRequested) return false;
             Time.Advance();
             foreach (var s in ActiveScripts())
                 if (!s.awoken) { s.awoken = true; s.Call("Awake"); }
@@ -82,7 +83,9 @@ namespace UnityEngine
             }
             destroyQueue.Clear();
             objects.RemoveAll(o => o.destroyed);
-            if (pendingLevel != null) { var level = pendingLevel; pendingLevel = null; LoadLevel(level); }
+            if (pendingLevel == null) return false;
+            var level = pendingLevel; pendingLevel = null; LoadLevel(level);
+            return true;
         }
 
         /// <summary>Ends the run as Application.Quit does: OnApplicationQuit on every script.</summary>
