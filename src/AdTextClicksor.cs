@@ -129,7 +129,7 @@ public class AdTextClicksor : MonoBehaviour {
             XMLParser parser = new XMLParser();
             Hashtable xml = parser.Parse(www.text);
             object results = ((IDictionary)((IList)xml["XML"])[0])["RESULTS"];
-            if(results!=null&&!"".Equals(results)&&Listing(results).Count>0){
+            if(results!=null&&!"".Equals(results)&&Listing(results)!=null&&Listing(results).Count>0){
                 IList listing = Listing(results);
                 qty = listing.Count;
                 title = new string[qty];

@@ -219,10 +219,10 @@ public class AdTextLocalPages:MonoBehaviour
             XMLParser xmlParser = new XMLParser();
             Hashtable data = xmlParser.Parse(www.text);
             object results = Node(Node(data["dsxout"], 0), "results");
-            // listings is null only when results is null, and the condition below checks results
-            // first, so Count is never read on null.
+            // listings is null when results is missing or holds no listing, and the condition below
+            // checks it first, so Count is never read on null.
             IList listings = results != null ? (IList)Node(Node(results, 0), "listing") : null;
-            if (results != null && listings.Count > 0)
+            if (results != null && listings != null && listings.Count > 0)
             {
                 qty = listings.Count;
                 title = new string[qty];

@@ -25,7 +25,8 @@ public class MagnetScript : MonoBehaviour
             // off.
             other.attachedRigidbody.position = transform.position;
             audio.volume = GUISettingss.volumeFX;
-            if (!GUISettingss.muteSound)
+            // Started only when not already playing, so the clip is not restarted every step.
+            if (!GUISettingss.muteSound && !audio.isPlaying)
                 audio.Play();
             // Fires only after the ball has been held more than one second since entry;
             // timereference is boxed, so the comparison and addition go through Boo runtime

@@ -20,10 +20,12 @@ public class Shell : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// Stdout is read to the end before waiting, so a full output pipe cannot stall the child.
+	/// Stderr is drained in the background and stdout is read to the end before waiting, so a
+	/// full pipe cannot stall the child. The process is disposed once it has exited.
 	/// </summary>
 	public static string shell(string filename, string arguments) {
-       Process process = shellp(filename, arguments);
+       using Process process = shellp(filename, arguments);
+       process.BeginErrorReadLine();
        string output = process.StandardOutput.ReadToEnd();
        process.WaitForExit();
        return output;

@@ -156,7 +156,18 @@ public class SongPlayer : MonoBehaviour
         }
         // One track per line with comma-separated fields: name, then any value, then duration. For
         // example "My Song,x,180" gives file "MySong.ogg" and 180 seconds.
-        System.String[] songLines = songs.Split("\n"[0]);
+        // Blank lines, such as the one after a final newline, hold no track and are dropped.
+        System.String[] songLines = songs.Split(new char[] { "\n"[0] }, System.StringSplitOptions.RemoveEmptyEntries);
+        if (Boo.Lang.Runtime.RuntimeServices.ToBool(offline) && Application.platform != RuntimePlatform.OSXDashboardPlayer)
+        {
+            // Offline, only the tracks whose cached file exists can be drawn, so the redraw below ends.
+            songLines = System.Array.FindAll(songLines, line => System.IO.File.Exists((System.String)songspath + separator + line.Split(","[0])[0].Replace(" ", System.String.Empty) + ".ogg"));
+            if (songLines.Length == 0)
+            {
+                status = "failed";
+                yield break;
+            }
+        }
         System.String currentLine;
         System.String[] songFields;
         System.String currentSongName;

@@ -38,6 +38,8 @@ public class AdsAndMusicTests
         Assert.Contains("Button: Best_Flippers", output);
         Assert.Contains("OpenURL http://ads.example/c2", output);
         Assert.Contains("&ip=1.2.3.4&keyword=pinball&", play.Requests);
+        play.Serve("xml.clicksor.com/newServing/getAdAPI.php", "<XML><RESULTS></RESULTS></XML>");
+        Assert.Contains("Button: Play_More_Games", play.Run("wait 13\nshow"));
 
         play.Serve(Provider, "LocalPages");
         play.Serve("www.quabetix.example/AdSupport/MyIP.php", "1.2.3.4");
@@ -47,6 +49,8 @@ public class AdsAndMusicTests
         Assert.Contains("Label: Play More Games", output);
         Assert.Contains("OpenURL http://www.quabetix.example/Games/", output);
         Assert.Contains("GET http://clickforensics.localpages.com/xml.php?affiliate=YOUR_AFFILIATE_ID&subid=1234&Terms=pinball&IP=1.2.3.4", play.Requests);
+        play.Serve("clickforensics.localpages.com/xml.php", "<dsxout><results></results></dsxout>");
+        Assert.Contains("Label: Play More Games", play.Run("wait 13\nshow"));
 
         GUIAbout.koins = 1;
         output = play.Run("wait 13\nshow");
@@ -58,7 +62,7 @@ public class AdsAndMusicTests
     {
         using var play = new Play();
         play.Serve("www.pinballmusic.example/audio/macpinballurl.txt", "http://www.pinballmusic.example/audio/songs/");
-        play.Serve("www.pinballmusic.example/audio/macpinballsongs.txt", "Night Ride,x,30");
+        play.Serve("www.pinballmusic.example/audio/macpinballsongs.txt", "Night Ride,x,30\n");
         var song = new byte[] { 1, 2, 3, 250 };
         play.Serve("www.pinballmusic.example/audio/songs/NightRide.ogg", song);
         var cache = Path.Combine(play.Work, "Pinball.app/Contents/.Songs");
@@ -67,14 +71,16 @@ public class AdsAndMusicTests
         // Played 3 s after it loads, for its 30 s, then the next song comes from the cache.
         Assert.Equal(2, output.Split("sound playing http://www.pinballmusic.example/audio/songs/NightRide.ogg, volume 0.5").Length - 1);
         Assert.Equal(new byte[] { 254, 253, 252, 5 }, File.ReadAllBytes(Path.Combine(cache, "NightRide.ogg")));
-        Assert.Equal("Night Ride,x,30", File.ReadAllText(Path.Combine(cache, "songs.txt")));
+        Assert.Equal("Night Ride,x,30\n", File.ReadAllText(Path.Combine(cache, "songs.txt")));
         Assert.Single(play.Requests.Split('\n'), l => l.Contains("NightRide.ogg"));
         Assert.Contains("sound playing file://" + cache + "/Temp.ogg", output);
         Assert.False(File.Exists(Path.Combine(cache, "Temp.ogg")));
 
+        // Offline, only the cached songs of the list are drawn, again once each has played.
+        File.WriteAllText(Path.Combine(cache, "songs.txt"), "Night Ride,x,30\nLost Track,x,30");
         play.Offline();
-        output = play.Run("wait 4\nshow SongPlayer", "Game0");
-        Assert.Contains("sound playing file://" + cache + "/Temp.ogg", output);
+        output = play.Run("wait 4\nshow SongPlayer\nwait 32.5\nshow SongPlayer", "Game0");
+        Assert.Equal(2, output.Split("sound playing file://" + cache + "/Temp.ogg").Length - 1);
         Assert.Equal(song, Play.Object("SongPlayer").audio.clip.bytes);
 
         GUISettingss.volumeBG = 0;

@@ -52,6 +52,20 @@ public class IntroTests
         Assert.Contains("Loaded scene Game0", output);
         Assert.Equal("new level", File.ReadAllText(Path.Combine(contents, "level1.txt")));
         Assert.False(File.Exists(Path.Combine(contents, "Data.zip")));
+
+        // On Windows quitting writes the script that unpacks the package, runs it with cscript and deletes the package.
+        Environment.SetEnvironmentVariable("UNITY_PLATFORM", "WindowsPlayer");
+        var cscript = Path.Combine(Directory.CreateDirectory(Path.Combine(play.Work, "bin")).FullName, "cscript.exe");
+        File.WriteAllText(cscript, "#!/bin/sh\ncp \"$1\" ran.vbs\nhead -c 200000 /dev/zero >&2\n");
+        File.SetUnixFileMode(cscript, UnixFileMode.UserRead | UnixFileMode.UserExecute);
+        var path = Environment.GetEnvironmentVariable("PATH");
+        Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(cscript) + ":" + path);
+        var package = Path.Combine(Directory.CreateDirectory(Path.Combine(play.Work, "MacPinball_Data")).FullName, "Data.zip");
+        File.WriteAllBytes(package, zip.ToArray());
+        try { play.Run("quit", "Game0"); }
+        finally { Environment.SetEnvironmentVariable("PATH", path); }
+        Assert.Contains("pathToZipFile = \"", File.ReadAllText(Path.Combine(play.Work, "ran.vbs")));
+        Assert.False(File.Exists(package));
     }
 
     [Fact]

@@ -53,7 +53,8 @@ public sealed class Play : IDisposable
     public string Run(string commands, string scene = "Intro")
     {
         var output = new StringWriter();
-        Host.Run(new StringReader(commands), output, scene);
+        // A game that freezes fails the test instead of hanging the run.
+        Assert.True(Task.Run(() => Host.Run(new StringReader(commands), output, scene)).Wait(TimeSpan.FromMinutes(1)), "the game froze");
         return output.ToString();
     }
 

@@ -84,6 +84,9 @@ public class TableTests
         // Thrown at 30 times the way to Sphere11, then capped at speed 12 by RotateBall.
         Near(new Vector3(90, 9, -15).normalized * 12, Velocity("Ball1"));
         Assert.True(Play.Object("Ball1").rigidbody.useGravity);
+        // The magnet's clip starts on the first step the ball is held and is not restarted by the next.
+        output = play.Run("wait 0.1\nenter Sphere2 Ball1\nstay Sphere2 Ball1\nshow Sphere2\nwait 0.5\nstay Sphere2 Ball1\nwait 0.7\nshow Sphere2", "Game0");
+        Assert.Matches("sound playing Magnet(.|\n)*sound silent", output);
 
         output = play.Run("wait 0.1\nenter TriggerTunelMarmol Ball1\nshow Ball1\nenter TriggerTurbina Ball1\nshow Ball1\nenter TriggerTurbinaOut Ball1\n" +
                           "stay TriggerTurbinaOut Ball1\nshow Ball1\nexit TriggerTurbinaOut Ball1\nshow Ball1\nenter TriggerTunelPared Ball1\n" +
