@@ -41,6 +41,8 @@ public class AdTextClicksor : MonoBehaviour {
             keywords = new string[keywords.Length];
             keywords = www.text.Split("\n"[0]);
         }
+        // Without the keyword list the fetch goes out with an empty keyword.
+        else keywords = new string[] { "" };
         StartCoroutine(AdsScrollerLoop());
     }
     
@@ -122,7 +124,7 @@ public class AdTextClicksor : MonoBehaviour {
     public IEnumerator RetrieveAds () {		
         // A random keyword is chosen for each fetch.
         keyword = keywords[Random.Range(0, keywords.Length)];
-        WWW www = new WWW("http://xml.clicksor.com/newServing/getAdAPI.php?tok=YOUR_CLICKSOR_TOKEN&btype=T&nid=1&pid=YOUR_PUBLISHER_ID&sid=YOUR_SITE_ID&zone=&ip="+myPubIP+"&keyword="+keyword+"&ref=http://www.pinball-games.example&ua=Unity&adu=0&size=3&spid=xxx&ttl=1");
+        WWW www = new WWW("http://xml.clicksor.com/newServing/getAdAPI.php?tok=YOUR_CLICKSOR_TOKEN&btype=T&nid=1&pid=YOUR_PUBLISHER_ID&sid=YOUR_SITE_ID&zone=&ip="+myPubIP+"&keyword="+WWW.EscapeURL(keyword)+"&ref=http://www.pinball-games.example&ua=Unity&adu=0&size=3&spid=xxx&ttl=1");
         yield return www;					
         // On a network error the arrays are left as they were, so the previous ads keep showing.
         if(www.error== null){                    

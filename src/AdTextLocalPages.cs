@@ -62,6 +62,8 @@ public class AdTextLocalPages:MonoBehaviour
             keywords = new String[lines.Length];
 		    keywords = www2.text.Split(new char[] { '\n' });
         }
+        // Without the keyword list the fetch goes out with an empty keyword.
+        else keywords = new string[] { string.Empty };
 
         StartCoroutine(AdsScrollerLoop());
     }
@@ -208,9 +210,8 @@ public class AdTextLocalPages:MonoBehaviour
     public virtual IEnumerator RetrieveAds()
     {
         keyword = keywords[UnityEngine.Random.Range(0, keywords.Length)];
-        // Keyword and IP are appended without URL-encoding, so a keyword containing spaces or '&'
-        // changes the query string the listing service receives.
-        WWW www = new WWW("http://clickforensics.localpages.com/xml.php?affiliate=YOUR_AFFILIATE_ID&subid=1234&Terms=" + keyword + "&IP=" + myPubIP + "&rpp=5&ua=Safari");
+        // The keyword is URL-encoded, so spaces or '&' in it stay part of the Terms value.
+        WWW www = new WWW("http://clickforensics.localpages.com/xml.php?affiliate=YOUR_AFFILIATE_ID&subid=1234&Terms=" + WWW.EscapeURL(keyword) + "&IP=" + myPubIP + "&rpp=5&ua=Safari");
         yield return www;
         // When the request fails, qty and the arrays keep their previous values and the last ads
         // stay on screen.

@@ -55,8 +55,8 @@ public class AdTextOneRiot : MonoBehaviour {
     /// Fetches the logo for the current ad when the shown texture is empty.
     /// </summary>
     public IEnumerator LoadLogo() {
-        if (higherbid >= 0 && !string.IsNullOrEmpty(img[higherbid])) {
-            var adinfo = new WWW("http://www.quabetix.com/AdSupport/GifToJpg.php?image=" + img[higherbid]);
+        if (higherbid >= 0 && img != null && !string.IsNullOrEmpty(img[higherbid])) {
+            var adinfo = new WWW("http://www.quabetix.com/AdSupport/GifToJpg.php?image=" + WWW.EscapeURL(img[higherbid]));
             yield return adinfo;
             if (string.IsNullOrEmpty(adinfo.error)) maintexture = adinfo.texture;
         }
@@ -124,8 +124,10 @@ public class AdTextOneRiot : MonoBehaviour {
                     yield return adinfo;
                 }
 
+                // An ad with no logo, or whose logo fails, shows none rather than the previous one.
+                sectexture = null;
                 if (!string.IsNullOrEmpty(img[higherbid])) {
-                    adinfo = new WWW("http://www.quabetix.com/AdSupport/GifToJpg.php?image=" + img[higherbid]);
+                    adinfo = new WWW("http://www.quabetix.com/AdSupport/GifToJpg.php?image=" + WWW.EscapeURL(img[higherbid]));
                     yield return adinfo;
                     if (string.IsNullOrEmpty(adinfo.error)) sectexture = adinfo.texture;
                 }
@@ -172,9 +174,9 @@ public class AdTextOneRiot : MonoBehaviour {
 
             // The incoming ad is drawn one screen width to the right of the main ad, so both slide
             // in step.
-            GUI.Label(new Rect(90 + Screen.width + scroll, Screen.height - 54, Screen.width - 200, 20), title[higherbid], boldStyle);
+            GUI.Label(new Rect(90 + Screen.width + scroll, Screen.height - 56, Screen.width - 200, 20), title[higherbid], boldStyle);
             GUI.Label(new Rect(90 + Screen.width + scroll, Screen.height - 38, Screen.width - 180, 32), body[higherbid], bodyStyle);
-            if (GUI.Button(new Rect(Screen.width / 2 + Screen.width + scroll, Screen.height - 56, Screen.width / 2 - 20, 20), turl[higherbid], titleStyle)) OpenLink(link[higherbid]);
+            if (GUI.Button(new Rect(Screen.width / 2 + Screen.width + scroll, Screen.height - 54, Screen.width / 2 - 20, 20), turl[higherbid], titleStyle)) OpenLink(link[higherbid]);
             if (sectexture) {
                 if (GUI.Button(new Rect(18 + Screen.width + scroll, Screen.height - 57, 54, 54), string.Empty)) OpenLink(link[higherbid]);
                 GUI.DrawTexture(new Rect(20 + Screen.width + scroll, Screen.height - 55, 50, 50), sectexture);
@@ -243,6 +245,8 @@ public class AdTextOneRiot : MonoBehaviour {
                 turl = new string[qty];
                 img = new string[qty];
                 track = new string[qty];
+                // The shared index may still point past the new, shorter arrays.
+                higherbid = 0;
 
                 for (int x = 0; x < qty; x++) {
                     title[x] = CleanText(WWW.UnEscapeURL(node["search-results"][0]["featured-result-list"][0]["featured-result"][x]["title"][0]["_text"]));

@@ -142,7 +142,7 @@ public class GUIScores : MonoBehaviour {
 	public virtual IEnumerator postWinner(object email, object name, object score)
 	{
 		string hash = Md5.Md5Sum((RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", name, score), secretKey)));
-		object winscore_url = RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.op_Addition(addWinnerUrl, "email="), email), "&name="), WWW.EscapeURL((string) RuntimeServices.Coerce(name, typeof(string)))), "&score="), score), "&hash="), hash);
+		object winscore_url = RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.op_Addition(addWinnerUrl, "email="), WWW.EscapeURL((string) RuntimeServices.Coerce(email, typeof(string)))), "&name="), WWW.EscapeURL((string) RuntimeServices.Coerce(name, typeof(string)))), "&score="), score), "&hash="), hash);
 		WWW hs_post = new WWW((string) RuntimeServices.Coerce(winscore_url, typeof(string)));
 		yield return hs_post;
 	}

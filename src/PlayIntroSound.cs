@@ -271,7 +271,7 @@ public class PlayIntroSound : MonoBehaviour
 			else{
 				print("Error");
 			}
-			messageString = "Update Installed. Changes will not take \nplace until you next run the Game.";
+			if (string.IsNullOrEmpty(resultres.error)) messageString = "Update Installed. Changes will not take \nplace until you next run the Game.";
 			updating = false;
 			yield return new WaitForSeconds(2);
 		}
@@ -293,7 +293,7 @@ public class PlayIntroSound : MonoBehaviour
 				else{
 					print("Error");
 				}
-				messageString = "Update Installed. Changes will not take \nplace until you next run the Game.";
+				if (string.IsNullOrEmpty(resultres.error)) messageString = "Update Installed. Changes will not take \nplace until you next run the Game.";
 				updating = false;
 				yield return new WaitForSeconds(2);
 			}
